@@ -33,6 +33,8 @@ using Gurock.SmartInspect;
 
 using GV = TeamsPlugIn.GuidExtensions;
 using Group = Microsoft.Graph.Models.Group;
+using Level = Gurock.SmartInspect.Level;
+using GroupType = PlugInInterface.Enums.GroupType;
 
 using Properties = TeamsPlugIn.Properties;
 
