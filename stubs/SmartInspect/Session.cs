@@ -6,9 +6,9 @@ using System.Linq;
 
 namespace Gurock.SmartInspect
 {
-    public enum Level { Debug, Verbose, Message, Warning, Error, Fatal }
+    public enum Level { Debug, Verbose, Message, Error }
 
-    public enum SourceId { Html, JavaScript, VbScript, Perl, Sql, Ini, Python, Xml }
+    public enum SourceId { Xml }
 
     public class Session
     {
