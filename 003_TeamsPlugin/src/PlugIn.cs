@@ -739,10 +739,10 @@ namespace TeamsPlugin
 						Tracing.LogMessage(Entry.ToTraceIdentifier() + nameof(Sync) + ":" + "Getting user presence data");
 
 							// Get Presences for users
-						if (UserPresenceSubscription.Any())
+						foreach (IGrouping<int, string> Batch in UserPresenceSubscription.Keys.Select((Id, Index) => new { Id, Index }).GroupBy(Item => Item.Index / 650, Item => Item.Id))
 						{
-							// Every subscribed id is sent in one request.
-							var RequestBody = new GetPresencesByUserIdPostRequestBody { Ids = UserPresenceSubscription.Keys.ToList() };
+							// Graph takes at most 650 ids a request, so the subscribed ids are sent in batches.
+							var RequestBody = new GetPresencesByUserIdPostRequestBody { Ids = Batch.ToList() };
 
 							GetPresencesByUserIdResponse Presences = await GraphServiceClient.Communications.GetPresencesByUserId.PostAsync(RequestBody, null, CancellationToken);
 
@@ -888,7 +888,7 @@ namespace TeamsPlugin
 							await PageIterator.IterateAsync(CancellationToken);
 						}
 
-						Tracing.LogDictionary(Level.Message, Entry.ToTraceIdentifier() + nameof(Sync) + ":" + "Users presences", UserNameToPresence.Select(Entry => new KeyValuePair<string, string>(Entry.Key, Entry.Value.Activity + " / " + Entry.Value.Activity)).ToDictionary(Entry => Entry.Key, Entry => Entry.Value));
+						Tracing.LogDictionary(Level.Message, Entry.ToTraceIdentifier() + nameof(Sync) + ":" + "Users presences", UserNameToPresence.Select(Entry => new KeyValuePair<string, string>(Entry.Key, Entry.Value.Availability + " / " + Entry.Value.Activity)).ToDictionary(Entry => Entry.Key, Entry => Entry.Value));
 					}
 					catch (Exception Ex)
 					{
@@ -1045,7 +1045,7 @@ namespace TeamsPlugin
 									// A user without a photo makes Graph answer with an error,
 									// which surfaces as ODataError. It is caught per user, so one
 									// failure doesn't stop the remaining users.
-									var Stream = await GraphServiceClient.Users[User.Value.Id].Photo.Content.GetAsync(null, CancellationToken);
+									using var Stream = await GraphServiceClient.Users[User.Value.Id].Photo.Content.GetAsync(null, CancellationToken);
 									if (Stream == null)
 									{
 										continue;
@@ -1341,7 +1341,7 @@ namespace TeamsPlugin
 				}
 
 					// Open zip archive for writing
-				ZipOutputStream ZipArchive = new ZipOutputStream(File.Create(PluginFileName));
+				using ZipOutputStream ZipArchive = new ZipOutputStream(File.Create(PluginFileName));
 				Tracing.LogObject(Level.Message, Entry.ToTraceIdentifier() + nameof(CreateApplicationFile) + ":" + "Zip archive", ZipArchive);
 
 					// Add bitmap files

@@ -60,6 +60,19 @@ namespace TeamsPlugin.Tests
         }
 
         [Fact]
+        public void PresencesOfMoreUsersThanOneRequestTakesAreAllSynced()
+        {
+            WriteDirectory(Enumerable.Range(1, 651).Select(Number => User(Number, Mail(Number), null, "Away", "Away")).ToArray());
+            Host Host = new Host();
+            PlugIn PlugIn = CreatePlugIn(Host, "Status");
+            _ = Task.Run(PlugIn.Sync);
+
+            Until(() => Host.UserStates.Count == 651 && PlugIn.Entry.Reachable == TriState.True);
+            Assert.Equal(UserStateExternalAway, Host.UserStates[Mail(651)]);
+            PlugIn.Dispose();
+        }
+
+        [Fact]
         public void UserNameAndPasswordSignInReachesTheSameResult()
         {
             WriteDirectory(Users);
