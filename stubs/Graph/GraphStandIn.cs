@@ -167,12 +167,13 @@ namespace GraphStandIn
             if (Method == "POST" && Path.Length == 3 && Path[1] == "communications" && Path[2] == "getPresencesByUserId")
             {
                 // As Graph does, a request for more than 650 users is refused.
-                if (JsonNode.Parse(Body)["ids"].AsArray().Count > 650)
+                JsonArray Ids = JsonNode.Parse(Body)["ids"].AsArray();
+                if (Ids.Count > 650)
                 {
                     Status = 400;
                     return Error("BadRequest", "A maximum of 650 user ids is supported per request.");
                 }
-                return Collection(JsonNode.Parse(Body)["ids"].AsArray().Select(Id => Find(Users, (string)Id)).Where(Entry => Entry?["presence"] != null).Select(Entry =>
+                return Collection(Ids.Select(Id => Find(Users, (string)Id)).Where(Entry => Entry?["presence"] != null).Select(Entry =>
                 {
                     JsonObject Presence = JsonNode.Parse(Entry["presence"].ToJsonString()).AsObject();
                     Presence["id"] = (string)Entry["id"];
