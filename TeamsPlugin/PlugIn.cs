@@ -31,7 +31,7 @@ using SharedExtensions;
 
 using Gurock.SmartInspect;
 
-using GV = TeamsPlugIn.GuidExtensions;
+using GuidExtensions = TeamsPlugIn.GuidExtensions;
 using Group = Microsoft.Graph.Models.Group;
 using Level = Gurock.SmartInspect.Level;
 using GroupType = PlugInInterface.Enums.GroupType;
@@ -1191,7 +1191,7 @@ namespace TeamsPlugin
 					ManiFest = ManiFest.Replace("[App.Package.Name]", "app.contactcenter." + Identifier + ".valdano.de");
 
 						// Static Tab for Status App
-					ManiFest = ManiFest.Replace("[App.Id]", GV.CreateDeterministicGuid(Entry.Identifier, "app.contactcenter." + Identifier + ".valdano.de").ToString());
+					ManiFest = ManiFest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "app.contactcenter." + Identifier + ".valdano.de").ToString());
 					// The app id is a deterministic GUID of this plug-in's identifier and the
 					// package name. Regenerating the package therefore keeps the same id, while
 					// each app kind and each plug-in instance gets a distinct one.
@@ -1222,7 +1222,7 @@ namespace TeamsPlugin
 					ManiFest = ManiFest.Replace("[App.Package.Name]", "app.contactcenter." + Identifier + ".valdano.de");
 
 						// Static Tab for Status App
-					ManiFest = ManiFest.Replace("[App.Id]", GV.CreateDeterministicGuid(Entry.Identifier, "app.contactcenter." + Identifier + ".valdano.de").ToString());
+					ManiFest = ManiFest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "app.contactcenter." + Identifier + ".valdano.de").ToString());
 					ManiFest = ManiFest.Replace("[App.Version]", Version.ToString());
 					ManiFest = ManiFest.Replace("[App.Name.Short]", "Contact Center App");
 					ManiFest = ManiFest.Replace("[App.Name.Full]", "Teams App for valdaNo Contact Center for Teams for " + Identifier);
@@ -1251,7 +1251,7 @@ namespace TeamsPlugin
 					ManiFest = ManiFest.Replace("[App.Package.Name]", "admin.contactcenter.generic.valdano.de");
 
 						// Static Tab for Status App
-					ManiFest = ManiFest.Replace("[App.Id]", GV.CreateDeterministicGuid(Entry.Identifier, "admin.contactcenter.generic.valdano.de").ToString());
+					ManiFest = ManiFest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "admin.contactcenter.generic.valdano.de").ToString());
 					ManiFest = ManiFest.Replace("[App.Version]", Version.ToString());
 					ManiFest = ManiFest.Replace("[App.Name.Short]", "Contact Center Admin");
 					ManiFest = ManiFest.Replace("[App.Name.Full]", "valdaNo Contact Center Admin");
@@ -1284,7 +1284,7 @@ namespace TeamsPlugin
 					ManiFest = ManiFest.Replace("[App.Package.Name]", "operatorboard.contactcenter." + Identifier + ".valdano.de");
 
 						// Static Tab for Status App
-					ManiFest = ManiFest.Replace("[App.Id]", GV.CreateDeterministicGuid(Entry.Identifier, "operatorboard.contactcenter." + Identifier + ".valdano.de").ToString());
+					ManiFest = ManiFest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "operatorboard.contactcenter." + Identifier + ".valdano.de").ToString());
 					ManiFest = ManiFest.Replace("[App.Version]", Version.ToString());
 					ManiFest = ManiFest.Replace("[App.Name.Short]", "Contact Center Operator Board");
 					ManiFest = ManiFest.Replace("[App.Name.Full]", "valdaNo Contact Center Operator Board for " + Identifier);
@@ -1322,7 +1322,7 @@ namespace TeamsPlugin
 					ManiFest = ManiFest.Replace("[App.Package.Name]", "skillmatrix.contactcenter." + Identifier + ".valdano.de");
 
 						// Static Tab for Status App
-					ManiFest = ManiFest.Replace("[App.Id]", GV.CreateDeterministicGuid(Entry.Identifier, "skillmatrix.contactcenter." + Identifier + ".valdano.de").ToString());
+					ManiFest = ManiFest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "skillmatrix.contactcenter." + Identifier + ".valdano.de").ToString());
 					ManiFest = ManiFest.Replace("[App.Version]", Version.ToString());
 					ManiFest = ManiFest.Replace("[App.Name.Short]", "Contact Center Skill Matrix");
 					ManiFest = ManiFest.Replace("[App.Name.Full]", "valdaNo Contact Center Skill Matrix for " + Identifier);
