@@ -1168,7 +1168,7 @@ namespace TeamsPlugin
 				Version = new Version(Version.Major, Version.Minor, int.Parse(string.Format("{0:yy}{1:MM}{2:dd}", DateTime.Now, DateTime.Now, DateTime.Now)));		// yyMMdd
 
 					// Template replacements
-				string ManiFest = System.Text.Encoding.UTF8.GetString(Properties.Resources.manifest);
+				string Manifest = System.Text.Encoding.UTF8.GetString(Properties.Resources.manifest);
 
 					// Variables
 				string PluginFileName = string.Empty;
@@ -1188,25 +1188,25 @@ namespace TeamsPlugin
 					Outline = Properties.Resources.outline_app;
 
 						// Application name replacement in package name
-					ManiFest = ManiFest.Replace("[App.Package.Name]", "app.contactcenter." + Identifier + ".valdano.de");
+					Manifest = Manifest.Replace("[App.Package.Name]", "app.contactcenter." + Identifier + ".valdano.de");
 
 						// Static Tab for Status App
-					ManiFest = ManiFest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "app.contactcenter." + Identifier + ".valdano.de").ToString());
+					Manifest = Manifest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "app.contactcenter." + Identifier + ".valdano.de").ToString());
 					// The app id is a deterministic GUID of this plug-in's identifier and the
 					// package name. Regenerating the package therefore keeps the same id, while
 					// each app kind and each plug-in instance gets a distinct one.
-					ManiFest = ManiFest.Replace("[App.Version]", Version.ToString());
-					ManiFest = ManiFest.Replace("[App.Name.Short]", "Contact Center App");
-					ManiFest = ManiFest.Replace("[App.Name.Full]", "Teams App for valdaNo Contact Center for " + Identifier);
-					ManiFest = ManiFest.Replace("[App.Description.Short]", "Teams App for valdaNo Contact Center for " + Identifier);
-					ManiFest = ManiFest.Replace("[App.Description.Long]", "The Teams App for valdaNo Contact Center for " + Identifier + " Agents and Supervisors");
-					ManiFest = ManiFest.Replace("[App.StaticTabs.EntityId]", "Agent App");
-					ManiFest = ManiFest.Replace("[App.StaticTabs.Name]", "Agent App");
+					Manifest = Manifest.Replace("[App.Version]", Version.ToString());
+					Manifest = Manifest.Replace("[App.Name.Short]", "Contact Center App");
+					Manifest = Manifest.Replace("[App.Name.Full]", "Teams App for valdaNo Contact Center for " + Identifier);
+					Manifest = Manifest.Replace("[App.Description.Short]", "Teams App for valdaNo Contact Center for " + Identifier);
+					Manifest = Manifest.Replace("[App.Description.Long]", "The Teams App for valdaNo Contact Center for " + Identifier + " Agents and Supervisors");
+					Manifest = Manifest.Replace("[App.StaticTabs.EntityId]", "Agent App");
+					Manifest = Manifest.Replace("[App.StaticTabs.Name]", "Agent App");
 					// "{{" and "}}" are string.Format escapes, so the manifest receives
 					// {userPrincipalName}, {tid}, {locale} and {theme} for Teams to fill in.
 					// Status views identify the viewer by UPN because the Status controller keys
 					// users by mail address.
-					ManiFest = ManiFest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/DefaultViews/Teams/Index.html?OwnName={{userPrincipalName}}&Type=Status&Identifier={1:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier));
+					Manifest = Manifest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/DefaultViews/Teams/Index.html?OwnName={{userPrincipalName}}&Type=Status&Identifier={1:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier));
 				}
 					// Pbx Apps
 				if (Type.IsOneOf(PlugInType.Pbx))
@@ -1219,20 +1219,20 @@ namespace TeamsPlugin
 					Outline = Properties.Resources.outline_app;
 
 						// Application name replacement in package name
-					ManiFest = ManiFest.Replace("[App.Package.Name]", "app.contactcenter." + Identifier + ".valdano.de");
+					Manifest = Manifest.Replace("[App.Package.Name]", "app.contactcenter." + Identifier + ".valdano.de");
 
 						// Static Tab for Status App
-					ManiFest = ManiFest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "app.contactcenter." + Identifier + ".valdano.de").ToString());
-					ManiFest = ManiFest.Replace("[App.Version]", Version.ToString());
-					ManiFest = ManiFest.Replace("[App.Name.Short]", "Contact Center App");
-					ManiFest = ManiFest.Replace("[App.Name.Full]", "Teams App for valdaNo Contact Center for Teams for " + Identifier);
-					ManiFest = ManiFest.Replace("[App.Description.Short]", "Teams App for valdaNo Contact Center for " + Identifier);
-					ManiFest = ManiFest.Replace("[App.Description.Long]", "The Teams App for valdaNo Contact Center for " + Identifier + " Agents and Supervisors");
-					ManiFest = ManiFest.Replace("[App.StaticTabs.EntityId]", "Agent App");
-					ManiFest = ManiFest.Replace("[App.StaticTabs.Name]", "Agent App");
+					Manifest = Manifest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "app.contactcenter." + Identifier + ".valdano.de").ToString());
+					Manifest = Manifest.Replace("[App.Version]", Version.ToString());
+					Manifest = Manifest.Replace("[App.Name.Short]", "Contact Center App");
+					Manifest = Manifest.Replace("[App.Name.Full]", "Teams App for valdaNo Contact Center for Teams for " + Identifier);
+					Manifest = Manifest.Replace("[App.Description.Short]", "Teams App for valdaNo Contact Center for " + Identifier);
+					Manifest = Manifest.Replace("[App.Description.Long]", "The Teams App for valdaNo Contact Center for " + Identifier + " Agents and Supervisors");
+					Manifest = Manifest.Replace("[App.StaticTabs.EntityId]", "Agent App");
+					Manifest = Manifest.Replace("[App.StaticTabs.Name]", "Agent App");
 					// PBX views pass "{userObjectId}_{<identifier in B format>}", which carries
 					// the same "_{guid}" suffix this plug-in uses in group member entries.
-					ManiFest = ManiFest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/DefaultViews/Teams/Index.html?OwnName={{userObjectId}}_{1:B}&Type=Pbx&Identifier={2:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier, Entry.Identifier));
+					Manifest = Manifest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/DefaultViews/Teams/Index.html?OwnName={{userObjectId}}_{1:B}&Type=Pbx&Identifier={2:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier, Entry.Identifier));
 				}
 					// Admin App
 				else if (Type.IsOneOf(PlugInType.Admin))
@@ -1248,18 +1248,18 @@ namespace TeamsPlugin
 					Outline = Properties.Resources.outline_admin;
 
 						// Application name replacement in package name
-					ManiFest = ManiFest.Replace("[App.Package.Name]", "admin.contactcenter.generic.valdano.de");
+					Manifest = Manifest.Replace("[App.Package.Name]", "admin.contactcenter.generic.valdano.de");
 
 						// Static Tab for Status App
-					ManiFest = ManiFest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "admin.contactcenter.generic.valdano.de").ToString());
-					ManiFest = ManiFest.Replace("[App.Version]", Version.ToString());
-					ManiFest = ManiFest.Replace("[App.Name.Short]", "Contact Center Admin");
-					ManiFest = ManiFest.Replace("[App.Name.Full]", "valdaNo Contact Center Admin");
-					ManiFest = ManiFest.Replace("[App.Description.Short]", "Teams App for valdaNo Contact Center Admin Center");
-					ManiFest = ManiFest.Replace("[App.Description.Long]", "The Teams App for valdaNo Contact Center Administration");
-					ManiFest = ManiFest.Replace("[App.StaticTabs.EntityId]", "Admin Center");
-					ManiFest = ManiFest.Replace("[App.StaticTabs.Name]", "Admin Center");
-					ManiFest = ManiFest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Index.html?OwnName={{userObjectId}}_{1:B}&Type=Admin&Identifier={2:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier, Entry.Identifier));
+					Manifest = Manifest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "admin.contactcenter.generic.valdano.de").ToString());
+					Manifest = Manifest.Replace("[App.Version]", Version.ToString());
+					Manifest = Manifest.Replace("[App.Name.Short]", "Contact Center Admin");
+					Manifest = Manifest.Replace("[App.Name.Full]", "valdaNo Contact Center Admin");
+					Manifest = Manifest.Replace("[App.Description.Short]", "Teams App for valdaNo Contact Center Admin Center");
+					Manifest = Manifest.Replace("[App.Description.Long]", "The Teams App for valdaNo Contact Center Administration");
+					Manifest = Manifest.Replace("[App.StaticTabs.EntityId]", "Admin Center");
+					Manifest = Manifest.Replace("[App.StaticTabs.Name]", "Admin Center");
+					Manifest = Manifest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Index.html?OwnName={{userObjectId}}_{1:B}&Type=Admin&Identifier={2:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier, Entry.Identifier));
 				}
 					// Operator Board
 				else if (Type.IsOneOf(PlugInType.Operator))
@@ -1281,24 +1281,24 @@ namespace TeamsPlugin
 					Outline = Properties.Resources.outline_operator;
 
 						// Application name replacement in package name
-					ManiFest = ManiFest.Replace("[App.Package.Name]", "operatorboard.contactcenter." + Identifier + ".valdano.de");
+					Manifest = Manifest.Replace("[App.Package.Name]", "operatorboard.contactcenter." + Identifier + ".valdano.de");
 
 						// Static Tab for Status App
-					ManiFest = ManiFest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "operatorboard.contactcenter." + Identifier + ".valdano.de").ToString());
-					ManiFest = ManiFest.Replace("[App.Version]", Version.ToString());
-					ManiFest = ManiFest.Replace("[App.Name.Short]", "Contact Center Operator Board");
-					ManiFest = ManiFest.Replace("[App.Name.Full]", "valdaNo Contact Center Operator Board for " + Identifier);
-					ManiFest = ManiFest.Replace("[App.Description.Short]", "Teams App for valdaNo Contact Center Operator Board for " + Identifier);
-					ManiFest = ManiFest.Replace("[App.Description.Long]", "The Teams App for valdaNo Contact Center showing the Operator Board for " + Identifier);
-					ManiFest = ManiFest.Replace("[App.StaticTabs.EntityId]", "Operator Board");
-					ManiFest = ManiFest.Replace("[App.StaticTabs.Name]", "Operator Board");
+					Manifest = Manifest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "operatorboard.contactcenter." + Identifier + ".valdano.de").ToString());
+					Manifest = Manifest.Replace("[App.Version]", Version.ToString());
+					Manifest = Manifest.Replace("[App.Name.Short]", "Contact Center Operator Board");
+					Manifest = Manifest.Replace("[App.Name.Full]", "valdaNo Contact Center Operator Board for " + Identifier);
+					Manifest = Manifest.Replace("[App.Description.Short]", "Teams App for valdaNo Contact Center Operator Board for " + Identifier);
+					Manifest = Manifest.Replace("[App.Description.Long]", "The Teams App for valdaNo Contact Center showing the Operator Board for " + Identifier);
+					Manifest = Manifest.Replace("[App.StaticTabs.EntityId]", "Operator Board");
+					Manifest = Manifest.Replace("[App.StaticTabs.Name]", "Operator Board");
 					if (Entry.Type == PlugInType.Status)
 					{
-						ManiFest = ManiFest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/OperatorBoard/Index.html?OwnName={{userPrincipalName}}&Type=Status&Identifier={1:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier));
+						Manifest = Manifest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/OperatorBoard/Index.html?OwnName={{userPrincipalName}}&Type=Status&Identifier={1:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier));
 					}
 					else if (Entry.Type == PlugInType.Pbx)
 					{
-						ManiFest = ManiFest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/OperatorBoard/Index.html?OwnName={{userObjectId}}_{1:B}&Type=Pbx&Identifier={2:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier, Entry.Identifier));
+						Manifest = Manifest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/OperatorBoard/Index.html?OwnName={{userObjectId}}_{1:B}&Type=Pbx&Identifier={2:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier, Entry.Identifier));
 					}
 				}
 					// Skill Matrix
@@ -1319,24 +1319,24 @@ namespace TeamsPlugin
 					Outline = Properties.Resources.outline_skillmatrix;
 						
 						// Application name replacement in package name
-					ManiFest = ManiFest.Replace("[App.Package.Name]", "skillmatrix.contactcenter." + Identifier + ".valdano.de");
+					Manifest = Manifest.Replace("[App.Package.Name]", "skillmatrix.contactcenter." + Identifier + ".valdano.de");
 
 						// Static Tab for Status App
-					ManiFest = ManiFest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "skillmatrix.contactcenter." + Identifier + ".valdano.de").ToString());
-					ManiFest = ManiFest.Replace("[App.Version]", Version.ToString());
-					ManiFest = ManiFest.Replace("[App.Name.Short]", "Contact Center Skill Matrix");
-					ManiFest = ManiFest.Replace("[App.Name.Full]", "valdaNo Contact Center Skill Matrix for " + Identifier);
-					ManiFest = ManiFest.Replace("[App.Description.Short]", "Teams App for valdaNo Contact Center Skill Matrix for " + Identifier);
-					ManiFest = ManiFest.Replace("[App.Description.Long]", "The Teams App for valdaNo Contact Center showing the Skill Matrix for " + Identifier);
-					ManiFest = ManiFest.Replace("[App.StaticTabs.EntityId]", "Skill Matrix");
-					ManiFest = ManiFest.Replace("[App.StaticTabs.Name]", "Skill Matrix");
+					Manifest = Manifest.Replace("[App.Id]", GuidExtensions.CreateDeterministicGuid(Entry.Identifier, "skillmatrix.contactcenter." + Identifier + ".valdano.de").ToString());
+					Manifest = Manifest.Replace("[App.Version]", Version.ToString());
+					Manifest = Manifest.Replace("[App.Name.Short]", "Contact Center Skill Matrix");
+					Manifest = Manifest.Replace("[App.Name.Full]", "valdaNo Contact Center Skill Matrix for " + Identifier);
+					Manifest = Manifest.Replace("[App.Description.Short]", "Teams App for valdaNo Contact Center Skill Matrix for " + Identifier);
+					Manifest = Manifest.Replace("[App.Description.Long]", "The Teams App for valdaNo Contact Center showing the Skill Matrix for " + Identifier);
+					Manifest = Manifest.Replace("[App.StaticTabs.EntityId]", "Skill Matrix");
+					Manifest = Manifest.Replace("[App.StaticTabs.Name]", "Skill Matrix");
 					if (Entry.Type == PlugInType.Status)
 					{
-						ManiFest = ManiFest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/SkillMatrix/Index.html?OwnName={{userPrincipalName}}&Type=Status&Identifier={1:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier));
+						Manifest = Manifest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/SkillMatrix/Index.html?OwnName={{userPrincipalName}}&Type=Status&Identifier={1:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier));
 					}
 					else if (Entry.Type == PlugInType.Pbx)
 					{
-						ManiFest = ManiFest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/SkillMatrix/Index.html?OwnName={{userObjectId}}_{1:B}&Type=Pbx&Identifier={2:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier, Entry.Identifier));
+						Manifest = Manifest.Replace("[App.StaticTabs.contentUrl]", string.Format("https://{0}/QueueController/Options/SkillMatrix/Index.html?OwnName={{userObjectId}}_{1:B}&Type=Pbx&Identifier={2:D}&tenant={{tid}}&locale={{locale}}&addCSS=Teams_{{theme}}.css", DNSHostName, Entry.Identifier, Entry.Identifier));
 					}
 				}
 
@@ -1378,8 +1378,8 @@ namespace TeamsPlugin
 				}
 
 					// Add manifest.json file
-				Tracing.LogSource(Level.Message, Entry.ToTraceIdentifier() + nameof(CreateApplicationFile) + ":" + "Adding manifest.json", ManiFest, SourceId.Xml);
-				byte[] ManifestData = System.Text.Encoding.UTF8.GetBytes(ManiFest);
+				Tracing.LogSource(Level.Message, Entry.ToTraceIdentifier() + nameof(CreateApplicationFile) + ":" + "Adding manifest.json", Manifest, SourceId.Xml);
+				byte[] ManifestData = System.Text.Encoding.UTF8.GetBytes(Manifest);
 
 				ZipEntry ZipEntry = new ZipEntry("manifest.json");
 				
