@@ -1352,12 +1352,11 @@ namespace TeamsPlugin
 					byte[] ImageBytes = MemoryStream.ToArray();
 
 						// Set file name and timestamps
-					ZipEntry Entry = new ZipEntry("color.png");
+					ZipEntry ImageEntry = new ZipEntry("color.png");
 
-					// Inside this block Entry names the zip entry and hides the plug-in Entry
-					// property. PutNextEntryAsync closes the previous entry, so no CloseEntry is
-					// needed between files.
-					await ZipArchive.PutNextEntryAsync(Entry, CancellationToken);
+					// PutNextEntryAsync closes the previous entry, so no CloseEntry is needed
+					// between files.
+					await ZipArchive.PutNextEntryAsync(ImageEntry, CancellationToken);
 
 						// Copy bitmap data
 					await ZipArchive.WriteAsync(ImageBytes, 0, ImageBytes.Length, CancellationToken);
@@ -1369,9 +1368,9 @@ namespace TeamsPlugin
 					byte[] ImageBytes = MemoryStream.ToArray();
 
 						// Set file name and timestamps
-					ZipEntry Entry = new ZipEntry("outline.png");
+					ZipEntry ImageEntry = new ZipEntry("outline.png");
 
-					await ZipArchive.PutNextEntryAsync(Entry, CancellationToken);
+					await ZipArchive.PutNextEntryAsync(ImageEntry, CancellationToken);
 
 						// Copy bitmap data
 					await ZipArchive.WriteAsync(ImageBytes, 0, ImageBytes.Length, CancellationToken);
