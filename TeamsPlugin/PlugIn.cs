@@ -559,7 +559,7 @@ namespace TeamsPlugin
 
 									await MemberPageIterator.IterateAsync(CancellationToken);
 
-									Tracing.LogCollection(Level.Message, Entry.ToTraceIdentifier() + nameof(Sync) + ":" + "Users in group:" + Group.DisplayName, GroupNameToUsers[Group.DisplayName].Select(Entry => Entry.DisplayName).ToList());
+									Tracing.LogCollection(Level.Message, Entry.ToTraceIdentifier() + nameof(Sync) + ":" + "Users in group:" + Group.DisplayName, GroupNameToUsers[Group.DisplayName].Select(Member => Member.DisplayName).ToList());
 								}
 
 								// Iterates GroupNameToUsers, which is never cleared. It can still
@@ -888,7 +888,7 @@ namespace TeamsPlugin
 							await PageIterator.IterateAsync(CancellationToken);
 						}
 
-						Tracing.LogDictionary(Level.Message, Entry.ToTraceIdentifier() + nameof(Sync) + ":" + "Users presences", UserNameToPresence.Select(Entry => new KeyValuePair<string, string>(Entry.Key, Entry.Value.Availability + " / " + Entry.Value.Activity)).ToDictionary(Entry => Entry.Key, Entry => Entry.Value));
+						Tracing.LogDictionary(Level.Message, Entry.ToTraceIdentifier() + nameof(Sync) + ":" + "Users presences", UserNameToPresence.Select(UserPresence => new KeyValuePair<string, string>(UserPresence.Key, UserPresence.Value.Availability + " / " + UserPresence.Value.Activity)).ToDictionary(UserPresence => UserPresence.Key, UserPresence => UserPresence.Value));
 					}
 					catch (Exception Ex)
 					{
