@@ -117,7 +117,7 @@ namespace TeamsPlugin
 				Tracing.LogObject(Level.Verbose, nameof(PlugIn) + "::" + "Constructor" + ":" + "Configuration", Configuration);       
 
 					// Exit if not matching type
-				if ((((string)Configuration["Vendor"] != "Microsoft") || !((string)Configuration["Type"]).IsOneOf("Status", "Pbx")))
+				if ((string)Configuration["Vendor"] != "Microsoft" || !((string)Configuration["Type"]).IsOneOf("Status", "Pbx"))
 				{
 					// Any other vendor or type lands here. Entry stays null and no task starts.
 					Tracing.LogMessage(nameof(PlugIn) + "::" + "Constructor" + ":" + "Plug-In configuration doesn't match plug-in, ignoring...");
@@ -126,7 +126,7 @@ namespace TeamsPlugin
 				}
 
 					// Status plug-in configured
-				if (((string)Configuration["Type"] == "Status"))
+				if ((string)Configuration["Type"] == "Status")
 				{
 					Tracing.LogObject(Level.Message, nameof(PlugIn) + "::" + "Constructor" + ":" + "Configuration found (State)", Configuration);
 
@@ -194,7 +194,7 @@ namespace TeamsPlugin
 				}
 
 					// Pbx plug-in configured
-				if (((string)Configuration["Type"] == "Pbx"))
+				if ((string)Configuration["Type"] == "Pbx")
 				{
 					Tracing.LogObject(Level.Message, nameof(PlugIn) + "::" + "Constructor" + ":" + "Configuration found (PBX)", Configuration);
 
