@@ -56,7 +56,7 @@ namespace PlugInInterface
         {
             // A null check through the overloaded operator, which relies on object.Equals handling
             // null.
-            if (value == (PlugInEntry?)null) return true;
+            if (value == null) return true;
             // Default has an empty Guid, so any entry whose Identifier is Guid.Empty also counts
             // as default.
             return value == Default;
